@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class PlayerHealthIndicator : MonoBehaviour
+{
+    private GameObject player;
+    private Transform playerTransform;
+    public Vector3 offsetVector;
+	// Use this for initialization
+	void Start ()
+	{
+	    
+	    // Find returns null unless an active object is named "Player"; the next line then throws.
+	    player = GameObject.Find("Player");
+	    playerTransform = player.transform;
+
+
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        Vector3 healthLocation = new Vector3(playerTransform.position.x, playerTransform.position.y, playerTransform.position.z);
+
+
+	    // The offset is in world space, so it ignores the player's rotation.
+	    healthLocation = healthLocation + offsetVector;
+
+	    this.transform.gameObject.transform.position = healthLocation;
+	}
+}
