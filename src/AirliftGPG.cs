@@ -9,54 +9,6 @@ using UnityEngine.SocialPlatforms;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
 
-/// <summary>
-/// Ids of the achievements the game tracks; each one is matched to a CAchievement entry through its
-/// eAchievement field, so every value used in play needs an entry in the inspector list.
-/// </summary>
-public enum EAchievement
-{
-    Accomplished_Mission_1,
-    Accomplished_Mission_2,
-    Accomplished_Mission_3,
-    Rescued_1_Civilians,
-    Rescued_5_Civilians,
-    Rescued_10_Civilians,
-    Collect_50_Coins,
-    Collect_100_Coins,
-    Collect_500_Coins,
-    Collect_1000_Coins,
-    Finish_Level_In_Less_30_Seconds,
-    Finish_Level_In_Less_15_Seconds,
-    Finish_Level_In_No_Crash,
-    Collect_50_Stars,
-    Collect_100_Stars,
-    Collect_300_Stars,
-    Collect_500_Stars,
-    Collect_1000_Stars
-}
-
-/// <summary>
-/// NONE is the value returned when no configured leaderboard has a matching id, so it has to stay
-/// out of the configured list.
-/// </summary>
-public enum ELeaderboard
-{
-    EASY_LEVEL_PACK_1,
-    EASY_LEVEL_PACK_2,
-    EASY_LEVEL_PACK_3,
-    EASY_LEVEL_PACK_4,
-    MEDIUM_LEVEL_PACK_1,
-    MEDIUM_LEVEL_PACK_2,
-    MEDIUM_LEVEL_PACK_3,
-    MEDIUM_LEVEL_PACK_4,
-    HARD_LEVEL_PACK_1,
-    HARD_LEVEL_PACK_2,
-    HARD_LEVEL_PACK_3,
-    HARD_LEVEL_PACK_4,
-    COINS,
-    NONE
-}
-
 [System.Serializable]
 public class CAchievement
 {

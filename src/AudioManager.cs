@@ -1,20 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Each value is looked up in the sound list or the music list of AudioManager; NONE marks an unset
-/// entry.
-/// </summary>
-public enum ESounds
-{
-    NONE,
-    GAMEPLAY,
-    INGAMEMENUSOUND,
-    LOSE,
-    WIN,
-    AIR_SPLASH
-}
-
 public class AudioManager : MonoBehaviour
 {
     private static AudioManager instance;

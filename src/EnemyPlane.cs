@@ -18,7 +18,7 @@ public class EnemyPlane : Enemy {
 
 	void Update(){
 		switch(Enemytransition) {
-		case EEnemyTransition.AUTO:
+		case EEnemyTransition.AUTOMATIC:
 			// Looked up lazily once. Speed is copied to forward motion only at that first lookup,
 			// so later Speed changes are not applied.
 			if (autoMoveRef == null) {

@@ -69,7 +69,7 @@ public class EnemyTrigger : MonoBehaviour
                     enemyComponent.onKilled += onEnemyKilled;
                     childEnemiesLvl = enemyComponent.EnemyLevel;
 
-                    if (enemyComponent.Enemytransition == EEnemyTransition.PATH)
+                    if (enemyComponent.Enemytransition == EEnemyTransition.AUTOMATIC)
                     {
                         this.transform.GetChild(i).gameObject.SetActive(true);
                     }
@@ -183,7 +183,7 @@ public class EnemyTrigger : MonoBehaviour
 
                                         // PATH enemies appear at once; MANUAL ones are released
                                         // one by one by SpawnEnemiesManually.
-                                        if (enemyComponent.Enemytransition == EEnemyTransition.PATH)
+                                        if (enemyComponent.Enemytransition == EEnemyTransition.AUTOMATIC)
                                         {
                                             this.transform.GetChild(i).gameObject.SetActive(true);
                                         }

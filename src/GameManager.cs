@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using Privador.UI;
 using Privador.UI.Controller;
-using Privador.UI.UIEnums;
+using static Privador.UI.UIEnums;
 using UnityEngine;
 using PrivadorPlugin;
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Privador.UI;
 using Privador.UI.Controller;
-using Privador.UI.UIEnums;
+using static Privador.UI.UIEnums;
 
 /// <summary>
 /// Base state of the game states, all other state will inherit this class

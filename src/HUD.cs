@@ -54,7 +54,6 @@ public class HUD : UIScreen {
         // Assigned in Awake so other scripts can reach HUD.Instance from their Start methods,
         // which run after every Awake.
         _instance = this;
-        base.Awake();
     }
 
     private void Start(){

@@ -20,7 +20,6 @@ public class StoreScreen : UIScreen
         onEscape = delegate
         {
 
-            onEscape();
             Debug.Log("store screen OnEscape");
 
 
