@@ -42,7 +42,7 @@ public class GameOverScreen : UIScreen
     {
         GreedyAdManager.Instance.FetchAdHead("YOUR_FLOAT_UNIT_ID");
 
-        GameObject gameControllerGO = GameObject.FindGameObjectWithTag("hudHandler");
+        GameObject gameControllerGO = HUD.Instance ? HUD.Instance.gameObject : null;
         if (gameControllerGO)
         {
             HUD hud = gameControllerGO.GetComponent<HUD>();

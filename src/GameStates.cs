@@ -187,7 +187,7 @@ public class CGameStateLevelFinished : CAirliftBaseState
                     // was added.
                     AirliftGPG.Instance.PostScoreInLeaderboard(ELeaderboard.LEADERBOARDS_1, PlayerProfile.Instance.GetTotalScore());
                     AirliftGPG.Instance.TrackAchievement(1/*quest_givecoins_level1*/, (EAchievement)GameVars.CurrentLevel);
-                    HUD hud = GameObject.FindGameObjectWithTag("HUD").GetComponentInChildren<HUD>();
+                    HUD hud = GameObject.FindGameObjectWithTag("HUD").GetComponentInChildren<HUD>(true);
                     if (hud)
                     {
                         // All_Mine progresses only when the HUD coin count equals

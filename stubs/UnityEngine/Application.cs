@@ -10,8 +10,6 @@ namespace UnityEngine
 		/// <summary>Build index of the scene loaded last.</summary>
 		public static int loadedLevel { get { return EngineHost.loadedLevel; } }
 
-		public static string loadedLevelName { get { return EngineHost.SceneName(EngineHost.loadedLevel); } }
-
 		/// <summary>Loads the scene at the end of the frame: objects not kept by DontDestroyOnLoad go, its builder runs.</summary>
 		public static void LoadLevel(string name) { EngineHost.RequestLoad(name); }
 

@@ -8,8 +8,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool mute;
-		public bool loop;
-		public float volume = 1f;
 
 		public bool isPlaying { get; private set; }
 

@@ -26,19 +26,13 @@ namespace UnityEngine
 			set { go.tag = value; }
 		}
 
-		public bool CompareTag(string tag) { return go.tag == tag; }
-
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
 
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-
-		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
 
 		public void SendMessage(string methodName) { go.SendMessage(methodName); }
 
@@ -81,11 +75,9 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator routine) { return Coroutine.Start(this, routine, null); }
 
 		/// <summary>Starts the method of that name (an IEnumerator method of this behaviour) as a coroutine.</summary>
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-		public Coroutine StartCoroutine(string methodName, object value)
+		public Coroutine StartCoroutine(string methodName)
 		{
-			var routine = EngineHost.Invoke(this, methodName, value) as IEnumerator;
+			var routine = EngineHost.Invoke(this, methodName, null) as IEnumerator;
 			if (routine == null)
 			{
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
@@ -96,12 +88,6 @@ namespace UnityEngine
 
 		public void StopCoroutine(string methodName) { Coroutine.Stop(this, c => c.method == methodName); }
 
-		public void StopCoroutine(IEnumerator routine) { Coroutine.Stop(this, c => c.routine == routine); }
-
-		public void StopCoroutine(Coroutine routine) { Coroutine.Stop(this, c => c == routine); }
-
-		public void StopAllCoroutines() { Coroutine.Stop(this, c => true); }
-
-		public static void print(object message) { Debug.Log(message); }
+		internal void StopAllCoroutines() { Coroutine.Stop(this, c => true); }
 	}
 }

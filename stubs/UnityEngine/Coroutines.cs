@@ -22,7 +22,6 @@ namespace UnityEngine
 		internal static readonly List<Coroutine> all = new List<Coroutine>();
 
 		internal MonoBehaviour owner;
-		internal IEnumerator routine;
 		internal string method;
 		private readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		private double resumeAt;
@@ -37,7 +36,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var c = new Coroutine { owner = owner, routine = routine, method = method };
+			var c = new Coroutine { owner = owner, method = method };
 			c.stack.Push(routine);
 			all.Add(c);
 			c.Advance();

@@ -256,8 +256,6 @@ namespace UnityEngine
 			else sceneToLoad = index;
 		}
 
-		internal static string SceneName(int index) { return index >= 0 && index < scenes.Count ? scenes[index].name : ""; }
-
 		private static void LoadScene()
 		{
 			int index = sceneToLoad;

@@ -56,8 +56,6 @@ namespace UnityEngine
 			else EngineHost.DeactivateTree(this);
 		}
 
-		public bool CompareTag(string tag) { return this.tag == tag; }
-
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		public Component AddComponent(Type type)
@@ -84,7 +82,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
-		public Component GetComponent(Type type)
+		internal Component GetComponent(Type type)
 		{
 			foreach (Component c in components)
 				if (type.IsInstanceOfType(c) && !c.destroyed) return c;
@@ -121,16 +119,6 @@ namespace UnityEngine
 				Collect(child.gameObject, list, includeInactive);
 		}
 
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = _transform; t != null; t = t.parent)
-			{
-				T c = t.gameObject.GetComponent<T>();
-				if (c != null) return c;
-			}
-			return default(T);
-		}
-
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
@@ -163,14 +151,6 @@ namespace UnityEngine
 			foreach (GameObject go in EngineHost.objects)
 				if (!go.destroyed && go.tag == tag && go.activeInHierarchy) return go;
 			return null;
-		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			var list = new List<GameObject>();
-			foreach (GameObject go in EngineHost.objects)
-				if (!go.destroyed && go.tag == tag && go.activeInHierarchy) list.Add(go);
-			return list.ToArray();
 		}
 	}
 }

@@ -22,27 +22,11 @@ namespace UnityEngine
 		public Vector3 size = Vector3.one;
 	}
 
-	public class Rigidbody : Component
-	{
-		public bool isKinematic;
-		public bool useGravity = true;
-		public Vector3 velocity;
-	}
+	public class Rigidbody : Component { }
 
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; internal set; }
-		public float distance { get; internal set; }
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
-	}
-
-	public struct LayerMask
-	{
-		public int value;
-
-		public static implicit operator int(LayerMask mask) { return mask.value; }
-		public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
 	}
 
 	public static class Physics
@@ -65,16 +49,11 @@ namespace UnityEngine
 					{
 						best = d;
 						found = true;
-						hitInfo = new RaycastHit { collider = box, distance = d, point = origin + dir * d };
+						hitInfo = new RaycastHit { collider = box };
 					}
 				}
 			}
 			return found;
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
-		{
-			return Raycast(origin, direction, out hitInfo, maxDistance, ~0);
 		}
 
 		/// <summary>World distance along the ray (unit dir) to the box, or -1 (slab test in the box's own space).</summary>
@@ -131,7 +110,5 @@ namespace UnityEngine
 		}
 
 		public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
-
-		public Vector3 GetPosition(int index) { return m_Positions[index]; }
 	}
 }

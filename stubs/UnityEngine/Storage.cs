@@ -26,8 +26,7 @@ namespace UnityEngine
 			foreach (KeyValuePair<string, JToken> kv in JObject.Parse(File.ReadAllText(path)))
 			{
 				JToken v = kv.Value;
-				values[kv.Key] = v.Type == JTokenType.Integer ? (object)v.Value<int>()
-					: v.Type == JTokenType.Float ? v.Value<float>() : v.Value<string>();
+				values[kv.Key] = v.Type == JTokenType.Integer ? v.Value<int>() : (object)v.Value<string>();
 			}
 		}
 
@@ -43,11 +42,6 @@ namespace UnityEngine
 			return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
 		}
 
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-		}
-
 		public static string GetString(string key, string defaultValue = "")
 		{
 			return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
@@ -55,33 +49,12 @@ namespace UnityEngine
 
 		public static void SetInt(string key, int value) { Set(key, value); }
 
-		public static void SetFloat(string key, float value) { Set(key, value); }
-
 		public static void SetString(string key, string value) { Set(key, value); }
-
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
-
-		public static void DeleteKey(string key)
-		{
-			values.Remove(key);
-			Save();
-		}
-
-		public static void DeleteAll()
-		{
-			values.Clear();
-			Save();
-		}
-
-		public static void Save()
-		{
-			if (file != null) File.WriteAllText(file, JsonConvert.SerializeObject(values, Formatting.Indented));
-		}
 
 		private static void Set(string key, object value)
 		{
 			values[key] = value;
-			Save();
+			if (file != null) File.WriteAllText(file, JsonConvert.SerializeObject(values, Formatting.Indented));
 		}
 	}
 
@@ -103,25 +76,14 @@ namespace UnityEngine
 	{
 		private readonly string _text;
 
-		public TextAsset() : this("") { }
-
 		public TextAsset(string text) { _text = text; }
 
 		public string text { get { return _text; } }
-
-		public override string ToString() { return _text; }
 	}
 
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-
-		public static ScriptableObject CreateInstance(Type type)
-		{
-			var so = (ScriptableObject)Activator.CreateInstance(type, true);
-			so.name = "";
-			return so;
-		}
+		public static T CreateInstance<T>() where T : ScriptableObject { return (T)Activator.CreateInstance(typeof(T), true); }
 	}
 
 	public static class JsonUtility
@@ -138,8 +100,6 @@ namespace UnityEngine
 		{
 			JsonConvert.PopulateObject(json, objectToOverwrite, settings);
 		}
-
-		public static T FromJson<T>(string json) { return JsonConvert.DeserializeObject<T>(json, settings); }
 
 		/// <summary>The fields the engine saves: public or [SerializeField], not [NonSerialized], not engine Objects.</summary>
 		private sealed class SavedFieldsResolver : DefaultContractResolver

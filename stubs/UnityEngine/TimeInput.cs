@@ -8,33 +8,28 @@ namespace UnityEngine
 	public static class Time
 	{
 		internal const float fixedStep = 0.02f;
-		internal static double timeAsDouble, unscaledAsDouble;
+		internal static double timeAsDouble;
 
 		/// <summary>Scales deltaTime and time (0 stops them).</summary>
 		public static float timeScale = 1f;
 
 		/// <summary>0.02 s times timeScale.</summary>
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get { return (float)timeAsDouble; } }
-		public static float unscaledTime { get { return (float)unscaledAsDouble; } }
-		public static float realtimeSinceStartup { get { return (float)unscaledAsDouble; } }
-		public static int frameCount { get; private set; }
+		internal static int frameCount;
 
 		internal static void Advance()
 		{
 			frameCount++;
 			deltaTime = fixedStep * timeScale;
-			unscaledDeltaTime = fixedStep;
 			timeAsDouble += (double)fixedStep * timeScale;
-			unscaledAsDouble += fixedStep;
 		}
 
 		internal static void Reset()
 		{
 			timeScale = 1f;
-			deltaTime = unscaledDeltaTime = 0f;
-			timeAsDouble = unscaledAsDouble = 0;
+			deltaTime = 0f;
+			timeAsDouble = 0;
 			frameCount = 0;
 		}
 	}
@@ -51,11 +46,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-		Mouse0 = 323, Mouse1, Mouse2
+		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32
 	}
 
 	/// <summary>The user's input for the current frame, queued by the host for the next one.</summary>
@@ -118,10 +109,6 @@ namespace UnityEngine
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 
 		public static void Log(object message, Object context) { Log(message); }
-
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
-
-		public static void LogError(object message, Object context) { LogError(message); }
 
 		public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
 	}

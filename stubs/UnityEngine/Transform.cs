@@ -39,28 +39,12 @@ namespace UnityEngine
 			set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
-
-		public Vector3 localEulerAngles
-		{
-			get { return localRotation.eulerAngles; }
-			set { localRotation = Quaternion.Euler(value); }
-		}
-
-		public Vector3 lossyScale
+		internal Vector3 lossyScale
 		{
 			get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); }
 		}
 
-		public Vector3 forward
-		{
-			get { return rotation * Vector3.forward; }
-			set { rotation = Quaternion.LookRotation(value); }
-		}
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 right { get { return rotation * Vector3.right; } }
 
@@ -74,16 +58,6 @@ namespace UnityEngine
 			Vector3 s = lossyScale;
 			return new Vector3(s.x == 0 ? 0 : local.x / s.x, s.y == 0 ? 0 : local.y / s.y, s.z == 0 ? 0 : local.z / s.z);
 		}
-
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-
-		public void Translate(Vector3 translation) { localPosition += localRotation * translation; }
-
-		public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
-
-		public void LookAt(Transform target) { LookAt(target.position); }
 
 		public void LookAt(Vector3 worldPosition)
 		{
@@ -127,10 +101,8 @@ namespace UnityEngine
 
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-
 		/// <summary>A descendant by name, or by a path of names ("a/b").</summary>
-		public Transform Find(string path)
+		public Transform FindChild(string path)
 		{
 			Transform t = this;
 			foreach (string part in path.Split('/'))
@@ -142,15 +114,6 @@ namespace UnityEngine
 				t = next;
 			}
 			return t;
-		}
-
-		public Transform FindChild(string path) { return Find(path); }
-
-		public bool IsChildOf(Transform p)
-		{
-			for (Transform t = this; t != null; t = t._parent)
-				if (t == p) return true;
-			return false;
 		}
 
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
@@ -196,6 +159,5 @@ namespace UnityEngine
 		public Vector2 pivot = new Vector2(0.5f, 0.5f);
 		public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
 		public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
-		public Vector2 anchoredPosition;
 	}
 }

@@ -17,10 +17,6 @@ namespace UnityEngine.Events
 
 		public void AddListener(UnityAction call) { (listeners ??= new List<UnityAction>()).Add(call); }
 
-		public void RemoveListener(UnityAction call) { listeners?.Remove(call); }
-
-		public void RemoveAllListeners() { listeners?.Clear(); }
-
 		public void Invoke()
 		{
 			if (listeners == null) return;
@@ -39,10 +35,6 @@ namespace UnityEngine.Events
 		[NonSerialized] private List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 
 		public void AddListener(UnityAction<T0> call) { (listeners ??= new List<UnityAction<T0>>()).Add(call); }
-
-		public void RemoveListener(UnityAction<T0> call) { listeners?.Remove(call); }
-
-		public void RemoveAllListeners() { listeners?.Clear(); }
 
 		public void Invoke(T0 arg0)
 		{
@@ -74,7 +66,6 @@ namespace UnityEngine
 
 	public sealed class CanvasGroup : Component
 	{
-		public float alpha = 1f;
 		public bool interactable = true;
 		public bool blocksRaycasts = true;
 	}
@@ -177,18 +168,16 @@ namespace UnityEngine.UI
 		[Serializable]
 		public class SliderEvent : UnityEvent<float> { }
 
-		public float minValue = 0f;
-		public float maxValue = 1f;
 		[SerializeField] private float m_Value;
 		public SliderEvent onValueChanged = new SliderEvent();
 
-		/// <summary>Kept between minValue and maxValue; a new value calls onValueChanged.</summary>
+		/// <summary>Kept in 0..1; a new value calls onValueChanged.</summary>
 		public float value
 		{
 			get { return m_Value; }
 			set
 			{
-				float v = Mathf.Clamp(value, minValue, maxValue);
+				float v = Mathf.Clamp01(value);
 				if (m_Value == v) return;
 				m_Value = v;
 				onValueChanged.Invoke(v);
