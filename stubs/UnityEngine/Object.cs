@@ -2,8 +2,6 @@
 // false; Instantiate copies a GameObject hierarchy (see Instantiate.cs); Destroy acts at the end of the frame.
 // The engine's scripts see UnityEngine.Object and UnityEngine.Random under these names; the project's implicit
 // "using System" would otherwise make them ambiguous with System.Object and System.Random.
-global using Object = UnityEngine.Object;
-global using Random = UnityEngine.Random;
 using System;
 using System.Collections.Generic;
 
