@@ -38,7 +38,7 @@ public static partial class LevelScenes
 	/// </summary>
 	static readonly (char kind, GameConst.Difficulty difficulty)[] zones = {
 		('A', GameConst.Difficulty.Normal), ('G', GameConst.Difficulty.Normal), ('M', GameConst.Difficulty.Hard),
-		('A', GameConst.Difficulty.Normal), ('G', GameConst.Difficulty.Hard), ('G', GameConst.Difficulty.Normal),
+		('G', GameConst.Difficulty.Hard), ('A', GameConst.Difficulty.Normal), ('G', GameConst.Difficulty.Normal),
 		('M', GameConst.Difficulty.Hard), ('A', GameConst.Difficulty.Normal), ('G', GameConst.Difficulty.Normal),
 		('A', GameConst.Difficulty.Normal),
 	};

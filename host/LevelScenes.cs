@@ -128,9 +128,7 @@ public static partial class LevelScenes
 		shield.SetActive(false);
 		Make.Set(player, "shieldObject", shield);
 
-		var indicator = Make.Go("PlayerHealthIndicator");
-		Make.Add<PlayerHealthIndicator>(indicator).offsetVector = new Vector3(0, 0, -12);
-		Make.Set(player, "healthBar", Make.Add<Image>(Child("HealthBar", indicator.transform)));
+		Make.Add<PlayerHealthIndicator>(Make.Go("PlayerHealthIndicator")).offsetVector = new Vector3(0, 0, -12);
 		return go;
 	}
 

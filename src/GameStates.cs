@@ -161,6 +161,7 @@ public class CGameStateLevelFinished : CAirliftBaseState
             if (!flag)
             {
                 m_LevelHandler.SetLevelUnlocked(GameVars.CurrentLevel, GameVars.SubLevel+1);
+                m_LevelHandler.Save();
             }
         }
         // Finishing alive unlocks the same sublevel of the next level, e.g. level 2 sublevel 1

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// The player's aircraft (tag and name "Player"): keeps pace with the camera, moves sideways and
@@ -25,24 +24,10 @@ public class Player : MonoBehaviour
     private GameObject shieldObject;
 
     /// <summary>
-    /// filled with the health left (optional).
-    /// </summary>
-    [SerializeField]
-    private Image healthBar;
-
-    /// <summary>
     /// world units moved per pixel of touch drag.
     /// </summary>
     [SerializeField]
     private float touchSensitivity = 0.1f;
-
-    /// <summary>
-    /// x is the lowest and y the highest value the player may reach on each axis.
-    /// </summary>
-    [SerializeField]
-    private Vector2 xLimits = new Vector2(-60f, 60f);
-    [SerializeField]
-    private Vector2 yLimits = new Vector2(-40f, 40f);
 
     /// <summary>
     /// damage taken when a tutorial plane crashes into the player.
@@ -129,7 +114,6 @@ public class Player : MonoBehaviour
             Debug.LogWarning(":: Player.cs :: Start :: PlayerProfile or UpgradeHandler not found, using default values.");
         }
         health = maxHealth;
-        UpdateHealthBar();
 
         if (Camera.main)
         {
@@ -175,8 +159,8 @@ public class Player : MonoBehaviour
             Touch touch = Input.GetTouch(0);
             if (touch.phase == TouchPhase.Moved)
             {
-                pos.x = Mathf.Clamp(pos.x + touch.deltaPosition.x * touchSensitivity, xLimits.x, xLimits.y);
-                pos.y = Mathf.Clamp(pos.y + touch.deltaPosition.y * touchSensitivity, yLimits.x, yLimits.y);
+                pos.x += touch.deltaPosition.x * touchSensitivity;
+                pos.y += touch.deltaPosition.y * touchSensitivity;
                 tutorialTouchMoveTime += Time.deltaTime;
             }
         }
@@ -245,7 +229,6 @@ public class Player : MonoBehaviour
                 EventManager.Instance.TriggerEvent(EventManager.eGameEvents.PlayerDied);
             }
         }
-        UpdateHealthBar();
     }
 
     public void AddHealth(int value)
@@ -253,20 +236,11 @@ public class Player : MonoBehaviour
         if (isDead)
             return;
         health = Mathf.Min(health + value, maxHealth);
-        UpdateHealthBar();
     }
 
     public float GetHealthPercentage()
     {
         return health * 100f / maxHealth;
-    }
-
-    void UpdateHealthBar()
-    {
-        if (healthBar)
-        {
-            healthBar.fillAmount = (float)health / maxHealth;
-        }
     }
     #endregion
 
