@@ -1,5 +1,6 @@
 // Stand-in for the Everyplay video recording and sharing SDK (not its code): recording is
-// supported; StartRecording and StopRecording change the state and raise their events;
+// supported; StartRecording and StopRecording change the state and raise their events (the
+// stop event comes in the next frame, after the caller has gone on, as the service reports it);
 // ShowSharingModal of a stopped recording uploads it at once and raises UploadDidComplete with a
 // new video id; with nothing recorded, or while still recording, nothing is shared.
 using System.Collections.Generic;
@@ -60,9 +61,21 @@ public static class Everyplay
 		recording = false;
 		hasRecording = true;
 		Debug.Log(":: Everyplay :: StopRecording");
-		if (RecordingStopped != null)
+		new GameObject("EveryplayStopNotice").AddComponent<StopNotice>();
+	}
+
+	/// <summary>
+	/// Raises RecordingStopped in the frame after StopRecording, then goes away.
+	/// </summary>
+	private class StopNotice : MonoBehaviour
+	{
+		void Update()
 		{
-			RecordingStopped();
+			if (RecordingStopped != null)
+			{
+				RecordingStopped();
+			}
+			Destroy(gameObject);
 		}
 	}
 
