@@ -134,6 +134,9 @@ public class AudioManager : MonoBehaviour
     void Awake()
     {
         instance = this;
+        // Applies the saved mute settings to the sources.
+        IsMuteSound = IsMuteSound;
+        IsMuteMusic = IsMuteMusic;
     }
 
     /// <summary>

@@ -111,6 +111,15 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void Job3_SavedMuteIsAppliedAtTheNextStart()
+	{
+		PlayerPrefs.SetString("Pref_Music_IsMute", "True");
+		Menu();
+		Assert.True(Source("MENU_BG").mute);
+		Assert.False(Source("BUTTONCLICK").mute);
+	}
+
+	[Fact]
 	public void Job4_CreditsShowDataTextAchievementsLeaveByEscape()
 	{
 		Menu();
