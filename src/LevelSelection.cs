@@ -144,6 +144,10 @@ public class LevelSelection : UIScreen {
         switch (button.name)
         {
             case "Start":                
+                if (!m_LevelHandler.IsLevelUnlocked(m_iMissionIndex, GameVars.SubLevel))
+                {
+                    break;
+                }
                 LevelChanged();
 
                 if (GameManager.I)
@@ -162,12 +166,14 @@ public class LevelSelection : UIScreen {
                 GameVars.SubLevel = GameConst.Difficulty.Normal.ToInt();
                 LoadMissionInfo();
                 UpdateSelectedLvlInUI();
+                UpdateSelectedMissionInUI();
                 break;
 
             case "HardButton":
                 GameVars.SubLevel = GameConst.Difficulty.Hard.ToInt();
                 LoadMissionInfo();
                 UpdateSelectedLvlInUI();
+                UpdateSelectedMissionInUI();
                 break;
 
             case "Button":
@@ -247,6 +253,19 @@ public class LevelSelection : UIScreen {
         {
             int missionIndex = i + 1;
             Image im = lstLevels[i].gameObject.GetComponent<Image>();
+            bool isUnlocked = m_LevelHandler.IsLevelUnlocked(missionIndex, GameVars.SubLevel);
+
+            // Locked missions have their label hidden and stop taking clicks; unlocked ones get both back.
+            Button btn = lstLevels[i].gameObject.GetComponent<Button>();
+            Text t = lstLevels[i].gameObject.GetComponentInChildren<Text>(true);
+            if (t)
+            {
+                t.gameObject.SetActive(isUnlocked);
+            }
+            if (btn)
+            {
+                btn.interactable = isUnlocked;
+            }
 
             if (m_iMissionIndex == missionIndex)
             {
@@ -265,28 +284,9 @@ public class LevelSelection : UIScreen {
                     Debug.LogWarning(":: Levelselection.cs :: UpdateSelectedMissionInUI :: PlayerProfile instance not found.");
                 }
             }
-            else
+            else if (isUnlocked)
             {
-                bool isUnlocked = m_LevelHandler.IsLevelUnlocked(missionIndex, GameVars.SubLevel);
-                if (isUnlocked)
-                {
-                    im.sprite = missionButtonNormalState;
-                }
-                else
-                {
-                    // Locked missions have their label hidden and stop taking clicks; this method
-                    // never re-enables them.
-                    Button btn = lstLevels[i].gameObject.GetComponent<Button>();
-                    Text t = lstLevels[i].gameObject.GetComponentInChildren<Text>();
-                    if (t)
-                    {
-                        t.gameObject.SetActive(false);
-                    }
-                    if (btn)
-                    {
-                        btn.interactable = false;
-                    }
-                }
+                im.sprite = missionButtonNormalState;
             }
         }
     }

@@ -169,7 +169,11 @@ public class MenuTests : GameTest
 		show = Show();
 		Assert.Contains("MissionText1: Take no damage", show);
 		Assert.False(Active("Done2"));
+		Assert.Contains("[Mission_2] cannot be pressed", show);
+		Run("click Start");
+		Assert.Equal(new[] { "LevelSelection" }, Screens());
 		Run("click EasyButton");
+		Assert.Contains("[Mission_2] can be pressed", Show());
 		Run("click Mission_1");
 		Assert.Contains("MissionIndex: MISSION-1", Show());
 		Run("click Mission_2");
