@@ -77,6 +77,12 @@ public class Settings : UIScreen
         if (opening)
         {
             GameManager.I.ViewPage("settings");
+            // The toggles show the saved state: on while their sound plays.
+            if (AudioManager.Instance)
+            {
+                soundToggle.isOn = !AudioManager.Instance.IsMuteSound;
+                musicToggle.isOn = !AudioManager.Instance.IsMuteMusic;
+            }
             AdsManager.S_ShowBanner();
         }
         else

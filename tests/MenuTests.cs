@@ -117,6 +117,11 @@ public class MenuTests : GameTest
 		Menu();
 		Assert.True(Source("MENU_BG").mute);
 		Assert.False(Source("BUTTONCLICK").mute);
+		Run("click Settings");
+		Assert.Contains("[Music] off", Show());
+		Assert.Contains("[Sound] on", Show());
+		Assert.Equal("Music: on", Run("click Music"));
+		Assert.False(Source("MENU_BG").mute);
 	}
 
 	[Fact]
