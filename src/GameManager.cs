@@ -138,6 +138,7 @@ public class GameManager : MonoBehaviour
 	internal void AddCoinsToProfile(int coinsToAdd)
     {
         PlayerProfile.Instance.AddCoins(coinsToAdd);
+        PlayerProfile.Instance.SaveProgress();
     }
 
 	/// <summary>

@@ -256,6 +256,22 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void Job17_UploadRewardIsSavedWhenLeavingThroughPause()
+	{
+		Level(1, false, ("Pref_Coins", 30));
+		Run("click Pause");
+		Run("click EveryplayBtn");
+		Run("click Resume");
+		Run("click Pause");
+		Run("click EveryplayBtn");
+		Run("wait 0.1");
+		Assert.Contains("You have received 100 coins for sharing the replay", Show());
+		Run("click Mainmenu");
+		Run("wait 1");
+		Assert.Equal(130, PlayerPrefs.GetInt("Pref_Coins"));
+	}
+
+	[Fact]
 	public void Job18_AnalyticsOfLevelStartPowerUpsTimeAndQuit()
 	{
 		Level(1);
