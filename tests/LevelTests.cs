@@ -116,9 +116,11 @@ public class LevelTests : GameTest
 		Run("click Pause");
 		Assert.Equal(new[] { "PauseMenu" }, Screens());
 		Assert.Equal("Pause", State());
-		float z = plane.position.z;
+		float z = plane.position.z, playerZ = Player().transform.position.z, cameraZ = Camera.main.transform.position.z;
 		Run("wait 1");
 		Assert.Equal(z, plane.position.z);
+		Assert.Equal(playerZ, Player().transform.position.z);
+		Assert.Equal(cameraZ, Camera.main.transform.position.z);
 		Run("click Resume");
 		Assert.Equal(new[] { "HUD" }, Screens());
 		Assert.Equal("Gameplay", State());
