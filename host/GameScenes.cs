@@ -165,7 +165,9 @@ public static class GameScenes
 		var help = Screen<HelpScreen>(canvas, "Help", UIEnums.UIScreenID.Help, "Close");
 		Make.Text(help.transform, "HelpText", "Drag to fly. Your guns fire by themselves. Hover over hostages to rescue them.");
 
-		Screen<AchievementsScreen>(canvas, "Achievements", UIEnums.UIScreenID.Achievements, "Back");
+		var achievements = Screen<AchievementsScreen>(canvas, "Achievements", UIEnums.UIScreenID.Achievements, "Back");
+		foreach (var a in AirliftGPG.Instance.AchievementsList)
+			Make.Text(achievements.transform, a.eAchievement.ToString(), a.description);
 
 		var loading = Screen<LoadLevelScreen>(canvas, "Loading", UIEnums.UIScreenID.Loading);
 		Make.Set(loading, "tipsLabel", Make.Text(loading.transform, "Tip"));

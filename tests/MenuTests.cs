@@ -134,6 +134,7 @@ public class MenuTests : GameTest
 		Run("click Close");
 		Run("click Achievements");
 		Assert.Equal(new[] { "Achievements" }, Screens());
+		Assert.Contains("Seek_N_Destroy: Destroy 25 enemies", Show());
 		Run("key Escape");
 		Assert.Equal(new[] { "MainMenu" }, Screens());
 	}
