@@ -372,7 +372,7 @@ public class EnemyBosses : MonoBehaviour {
 						Quaternion targetRotation = Quaternion.LookRotation (targetPostition - parent.position);
 						// Eases toward the target each frame; with lookAtSpeed 1 at 60 fps it
 						// covers about 1/60 of the remaining angle per frame.
-						parent.localRotation = Quaternion.Slerp (parent.localRotation, targetRotation, Time.deltaTime * lookAtSpeed);						
+						parent.rotation = Quaternion.Slerp (parent.rotation, targetRotation, Time.deltaTime * lookAtSpeed);						
 					}
 				}
 			}

@@ -74,7 +74,7 @@ public class EnemyShipTypeBig : Enemy
                         Quaternion lookAtRot = Quaternion.LookRotation(lookAtPos);
                         // Slerp with deltaTime * lookAtSpeed eases toward the target; at 60 fps
                         // and speed 1 each frame closes about 1/60 of the remaining angle.
-                        this.canonTransfrom[i].localRotation = Quaternion.Slerp(this.canonTransfrom[i].localRotation, lookAtRot, Time.deltaTime * lookAtSpeed);
+                        this.canonTransfrom[i].rotation = Quaternion.Slerp(this.canonTransfrom[i].rotation, lookAtRot, Time.deltaTime * lookAtSpeed);
                     }
                 }
             }

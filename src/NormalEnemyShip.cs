@@ -68,9 +68,9 @@ public class NormalEnemyShip : Enemy
                         // Zeroed height keeps the cannons turning only around the vertical axis.
                         lookAtPos.y = 0;
                         Quaternion lookAtRot = Quaternion.LookRotation(lookAtPos);
-                        // Local rotation is slerped toward a world-space direction, so this
-                        // matches only while the cannon's parent is not rotated.
-                        this.canonTransfrom[i].localRotation = Quaternion.Slerp(this.canonTransfrom[i].localRotation, lookAtRot, Time.deltaTime * lookAtSpeed);
+                        // The world rotation is slerped toward the world-space direction, so the
+                        // ship's own rotation does not turn the cannons away.
+                        this.canonTransfrom[i].rotation = Quaternion.Slerp(this.canonTransfrom[i].rotation, lookAtRot, Time.deltaTime * lookAtSpeed);
                     }
                 }
             }

@@ -63,11 +63,21 @@ public class LevelTests : GameTest
 		Assert.Contains(EngineHost.SceneObjects, g => g.GetComponent<Cloud>() != null && g.activeInHierarchy);
 	}
 
-	/// <summary>On water levels the boss comes once the player passes the start of the water tiler that takes over.</summary>
+	/// <summary>On water levels the ships' cannons turn to the player (the ships are turned around); the boss comes once the player passes the start of the water tiler that takes over.</summary>
 	[Fact]
 	public void Job8_WaterLevelBossComesWithWaterTiler()
 	{
 		Level(2);
+		var ships = Reach(Zone(false));
+		Run("wait 3");
+		foreach (var ship in ships)
+		{
+			var cannon = ship.transform.FindChild("Turret_1");
+			var toPlayer = Player().transform.position - cannon.position;
+			toPlayer.y = 0;
+			toPlayer = toPlayer.normalized;
+			Assert.True(cannon.forward.x * toPlayer.x + cannon.forward.z * toPlayer.z > 0.9f, ship.name);
+		}
 		var land = One<LevelTiler>();
 		GameManager.I.SpawnBoss();
 		Run("wait 0.1");
