@@ -66,6 +66,7 @@ public class EnemyTrigger : MonoBehaviour
                         || enemyComponent.EnemyType.ToInt() == EEnemyType.Ship_Enemy_Big.ToInt() || enemyComponent.EnemyType.ToInt() == EEnemyType.Ship_Enemy_Small.ToInt())
                         SpawnGroundWaterEnemies(i,enemyComponent);
 
+                    enemyComponent.onKilled -= onEnemyKilled;
                     enemyComponent.onKilled += onEnemyKilled;
                     childEnemiesLvl = enemyComponent.EnemyLevel;
 
@@ -119,7 +120,7 @@ public class EnemyTrigger : MonoBehaviour
             #region Boss_Initilisation
 
             // A zone holding a boss only activates it and skips the normal spawn logic.
-            var boss = GetComponentInChildren<EnemyBosses>();
+            var boss = GetComponentInChildren<EnemyBosses>(true);
             if (boss)
             {
                 boss.gameObject.SetActive(true);
@@ -128,8 +129,8 @@ public class EnemyTrigger : MonoBehaviour
             #endregion
             else
             {
-                // DoLevelTesting also runs from Start, so in testing mode the children are hooked
-                // up twice and onEnemyKilled can be subscribed twice per enemy.
+                // DoLevelTesting also runs from Start; each subscription first removes the
+                // zone's earlier one, so every enemy holds the handler once.
                 DoLevelTesting();
 
                 if (_levelHandler == null)
@@ -167,8 +168,7 @@ public class EnemyTrigger : MonoBehaviour
                                         || enemyComponent.EnemyType.ToInt() == EEnemyType.Ship_Enemy_Big.ToInt() || enemyComponent.EnemyType.ToInt() == EEnemyType.Ship_Enemy_Small.ToInt())
                                     {
                                         // A ground or sea enemy with no marker is left disabled
-                                        // and is not subscribed, so it can never count toward the
-                                        // group bonus.
+                                        // and is not subscribed, and SpawnEnemiesManually skips it.
                                         isChildEnabled = SpawnGroundWaterEnemies(i, enemyComponent);
                                     }
                                     else
@@ -178,6 +178,7 @@ public class EnemyTrigger : MonoBehaviour
 
                                     if (isChildEnabled)
                                     {
+                                        enemyComponent.onKilled -= onEnemyKilled;
                                         enemyComponent.onKilled += onEnemyKilled;
                                         childEnemiesLvl = enemyComponent.EnemyLevel;
 
@@ -222,8 +223,8 @@ public class EnemyTrigger : MonoBehaviour
     }
 
     /// <summary>
-    /// Releases MANUAL children one per spawnIntervalForCustomPathEnemy seconds, waiting while the
-    /// game is paused; the wait also runs for children it skips.
+    /// Releases the subscribed MANUAL children one per spawnIntervalForCustomPathEnemy seconds,
+    /// waiting while the game is paused; the wait also runs for children it skips.
     /// </summary>
     IEnumerator SpawnEnemiesManually()
     {
@@ -235,7 +236,7 @@ public class EnemyTrigger : MonoBehaviour
             }
             var enemyComponent = this.transform.GetChild(i).GetComponent<Enemy>();
 
-            if (enemyComponent && enemyComponent.Enemytransition == EEnemyTransition.MANUAL)
+            if (enemyComponent && enemyComponent.Enemytransition == EEnemyTransition.MANUAL && enemyComponent.onKilled != null)
             {
                 this.transform.GetChild(i).gameObject.SetActive(true);
             }
