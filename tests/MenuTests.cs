@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using GooglePlayGames;
+using Privador.UI;
 using UnityEngine;
 using Xunit;
 
@@ -155,6 +156,13 @@ public class MenuTests : GameTest
 		Assert.Equal(new[] { "MainMenu" }, Screens());
 		Assert.DoesNotContain("popup:", Show());
 		Run("key Escape");
+		Assert.Contains("popup:", Show());
+		Run("click No");
+		// Back on the first screen by a plain screen change: still nothing to go back to.
+		UIScreenManager.Instance.GoToScreen(UIEnums.UIScreenID.Settings);
+		UIScreenManager.Instance.GoToScreen(UIEnums.UIScreenID.MainMenu);
+		Run("key Escape");
+		Assert.Equal(new[] { "MainMenu" }, Screens());
 		Assert.Contains("popup:", Show());
 	}
 

@@ -47,16 +47,20 @@ namespace Privador.UI
 		void Update () 
 		{
 			// onEscape always runs first. canGoBack then decides whether history is used. With one
-			// entry or none, Escape asks to quit instead of going back.
+			// entry or none, or on the first screen of the history, Escape asks to quit instead of
+			// going back. Without a current screen Escape does nothing.
 			if (Input.GetKeyDown (KeyCode.Escape)) {
 				UIScreen screen = GetCurrentScreen ();
+				if (screen == null) {
+					return;
+				}
 				if (screen.onEscape != null) {
 					screen.onEscape ();
 				}
 
 				if (screen.canGoBack) 
 				{
-					if(_previousScreens.Count <= 1)
+					if(_previousScreens.Count <= 1 || _previousScreens.IndexOf(currentScreen) == 0)
 					{
 						Debug.Log("QuitPoopup");
 						UIPopUpManager.Instance.ShowPopup("Do you want to Quit the game ?",QuitYes,QuitNo);
@@ -106,9 +110,9 @@ namespace Privador.UI
 
 			//close the current screen
 			if (currentScr.animator != null) {
-				// When the screen is not yet closing, the close animation starts and
-				// UIScreen.Update deactivates the screen when the clip ends.
-				if (!currentScr.animator.GetCurrentAnimatorStateInfo (0).IsName ("Close")) {
+				// When the screen is to be closed and is not yet closing, the close animation
+				// starts and UIScreen.Update deactivates the screen when the clip ends.
+				if (disableCurrentScreen && !currentScr.animator.GetCurrentAnimatorStateInfo (0).IsName ("Close")) {
 					currentScr.IsOpen = false;
 				}
 				else
