@@ -92,7 +92,7 @@ public class AudioManager : MonoBehaviour
             isMuteSound = value;
             PlayerPrefs.SetString("Pref_Sound_IsMute", isMuteSound.ToString());
 
-            // Entries without an AudioSource are skipped; the play methods below do not skip them.
+            // Entries without an AudioSource are skipped, here and in the play methods below.
             for (int i = 0; i < m_lstGameSound.Count; i++)
             {
                 if (m_lstGameSound[i].AudioSourceRef != null)
@@ -156,7 +156,7 @@ public class AudioManager : MonoBehaviour
             // Only the first entry with a matching sound plays, because of the break.
             if (Instance.m_lstGameSound[i].Sound == a_eSound)
             {
-                if (Instance.m_lstGameSound[i].AudioSourceRef.clip != null)
+                if (Instance.m_lstGameSound[i].AudioSourceRef != null && Instance.m_lstGameSound[i].AudioSourceRef.clip != null)
                 {
                     Instance.m_lstGameSound[i].AudioSourceRef.Play();
                 }
@@ -183,9 +183,9 @@ public class AudioManager : MonoBehaviour
 
         for (int i = 0; i < Instance.m_lstGameMusic.Count; i++)
         {
-            // Entries without a clip log a warning that names the requested music even when they
-            // are other tracks, and they are not stopped.
-            if (Instance.m_lstGameMusic[i].AudioSourceRef.clip == null)
+            // Entries without a source or clip log a warning that names the requested music even
+            // when they are other tracks, and they are not stopped.
+            if (Instance.m_lstGameMusic[i].AudioSourceRef == null || Instance.m_lstGameMusic[i].AudioSourceRef.clip == null)
             {
                 Debug.LogWarning(":: AudioManager :: PlaySound :: Audio clip for " + a_eMusic + " not found.");
                 continue;
@@ -212,16 +212,13 @@ public class AudioManager : MonoBehaviour
             return;
         }
 
-        // While music is muted StopMusic does nothing, which leaves muted sources playing
-        // silently.
-        if (Instance.IsMuteMusic)
-        {
-            return;
-        }
-
+        // Muted music is stopped too, so it stays silent when unmuted.
         for (int i = 0; i < Instance.m_lstGameMusic.Count; i++)
         {
-            Instance.m_lstGameMusic[i].AudioSourceRef.Stop();
+            if (Instance.m_lstGameMusic[i].AudioSourceRef != null)
+            {
+                Instance.m_lstGameMusic[i].AudioSourceRef.Stop();
+            }
         }
     }
 }

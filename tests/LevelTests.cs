@@ -109,7 +109,10 @@ public class LevelTests : GameTest
 	[Fact]
 	public void Job9_16_HudCountsPowerUpsCooldownAndPause()
 	{
+		PlayerPrefs.SetString("Pref_Music_IsMute", "True");
 		Level(1, false, ("SHIELD_LEVEL", 2));
+		var music = Find("AudioManager").GetComponents<AudioSource>().Single(s => s.clip.name == "INGAME_BG");
+		Assert.True(music.isPlaying);
 		Assert.Contains("ShieldCount: 2", Show());
 		Run("click PowerUp_Shield");
 		Assert.Contains("ShieldCount: 1", Show());
@@ -126,6 +129,7 @@ public class LevelTests : GameTest
 		Run("click Pause");
 		Assert.Equal(new[] { "PauseMenu" }, Screens());
 		Assert.Equal("Pause", State());
+		Assert.False(music.isPlaying); // stopped though muted
 		float z = plane.position.z, playerZ = Player().transform.position.z, cameraZ = Camera.main.transform.position.z;
 		Run("wait 1");
 		Assert.Equal(z, plane.position.z);
