@@ -117,9 +117,10 @@ public class ServiceTests : GameTest
 		grat.StartCoroutine(grat.ScoreTicker(0, 250, ticker, 100));
 		Assert.Equal("100", ticker.text);
 		int frames = 0;
-		while (grat.GetComponentsInChildren<Text>().Length > 0 && frames++ < 100)
+		while (grat.GetComponentsInChildren<Text>().Any(t => t.text == "LEVEL UP") && frames++ < 100)
 		{
 			grat.LevelUpText("LEVEL UP"); // called each frame, as meant
+			grat.DamagePointsSpawn(Vector3.zero, 50, 4, null); // shown for two seconds, on its own timer
 			Run("wait 0.02");
 		}
 		Assert.InRange(frames, 49, 52); // shown for a second, then removed

@@ -33,10 +33,11 @@ namespace Privador.UI
 		
 		
 		/// <summary>
-		/// Both LevelUpText and DamagePointsSpawn add to and reset this one accumulator, so calls
-		/// to one also shorten the other's timing.
+		/// LevelUpText adds to and resets this accumulator, DamagePointsSpawn its own damageTime,
+		/// so each pop-up keeps its own timing.
 		/// </summary>
 		float time;
+		float damageTime;
 		
 		public static Gratification Instance
 			
@@ -61,8 +62,8 @@ namespace Privador.UI
 			// next lines if either one is missing.
 			damagePointsPopUp = Resources.Load("Popups/DamagePoints") as GameObject;
 			 levelUpPopUp = Resources.Load("Popups/LevelUpText") as GameObject;
-			// These animators sit on the first child of the prefab assets, not on the spawned
-			// copies.
+			// These animators sit on the first child of the prefab assets; each spawn plays the
+			// animator on the first child of its copy.
 			floatingPoints = damagePointsPopUp.transform.GetChild(0).GetComponent<Animator>();
 			levelUp = levelUpPopUp.transform.GetChild(0).GetComponent<Animator>();
 		}
@@ -98,7 +99,7 @@ namespace Privador.UI
 					popUpLevel.transform.FindChild("Text").GetComponent<Text>().text = textToDisplay;
 					isLevelUpPrefabCreated = true;
 					popUpLevel.transform.SetParent(this.transform);
-					levelUp.StartPlayback();
+					popUpLevel.transform.GetChild(0).GetComponent<Animator>().StartPlayback();
 				}
 				
 			}
@@ -125,16 +126,16 @@ namespace Privador.UI
 		{
 			
 			float delay = 0.5f;
-			time += Time.deltaTime;
+			damageTime += Time.deltaTime;
 			// Time is divided by 0.5, so duration counts half-seconds. With duration 2 the pop-up
 			// stays about 1 second.
-			float t = time/delay;
+			float t = damageTime/delay;
 			if(t < duration)
 			{
 				if(!isDamagePrefabCreated)
 				{
-					floatingPoints.StartPlayback();
 					popUpDamage = Instantiate(damagePointsPopUp, damagePoint, Quaternion.identity) as GameObject;
+					popUpDamage.transform.GetChild(0).GetComponent<Animator>().StartPlayback();
 					// The child path "DamagePoints/Text" must exist in the prefab.
 					popUpDamage.transform.FindChild("DamagePoints/Text").GetComponent<Text>().text = pointsWon.ToString();
 					
@@ -151,7 +152,7 @@ namespace Privador.UI
 				
 				Destroy(popUpDamage);
 				isDamagePrefabCreated = false;
-				time = 0;
+				damageTime = 0;
 				
 			}
 			
