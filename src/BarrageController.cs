@@ -43,7 +43,7 @@ public class BarrageController : MonoBehaviour
         // Pool size caps the shells in flight; at 30 shells and one per gun per volley, the count
         // of child guns sets how many volleys fit before it runs dry.
         barrageRecycler = new ObjectRecycler(missileObject.gameObject, maxMissiles, bulletGroup);
-        StartCoroutine(Shoot());
+        StartCoroutine("Shoot");
     }
 
     void Update()
@@ -52,15 +52,15 @@ public class BarrageController : MonoBehaviour
     }
 
     /// <summary>
-    /// Calling this with true while a Shoot loop still runs starts a second loop and doubles the
-    /// fire rate.
+    /// Calling this with true while a Shoot loop still runs restarts that loop, so one loop fires.
     /// </summary>
     public void EnableBarrage(bool value)
     {
         isShooting = value;
         if (isShooting)
         {
-            StartCoroutine(Shoot());
+            StopCoroutine("Shoot");
+            StartCoroutine("Shoot");
         }
     }
 
