@@ -235,7 +235,11 @@ public class HUD : UIScreen {
         if(player == null)
         {
             Debug.LogWarning("WARNING ==== player found to be null while updating labels on hud");
-            player = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
+            GameObject playerGO = GameObject.FindGameObjectWithTag("Player");
+            if (playerGO)
+            {
+                player = playerGO.GetComponent<Player>();
+            }
             return;
         }
 

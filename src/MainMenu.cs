@@ -99,8 +99,14 @@ public class MainMenu : UIScreen {
                 }
             case "Leaderboard":
                 {
-                    // No instance check here, unlike the GooglePlus case.
-                    AirliftGPG.Instance.ShowLeaderBoard(ELeaderboard.LEADERBOARDS_1);
+                    if (AirliftGPG.Instance)
+                    {
+                        AirliftGPG.Instance.ShowLeaderBoard(ELeaderboard.LEADERBOARDS_1);
+                    }
+                    else
+                    {
+                        Debug.LogWarning(":: MainMenu.cs :: OnButtonClick :: AirliftGPG instance not found.");
+                    }
                     GameManager.I.PageNavigation(button.name, "main_menu", "leaderboard");
                     break;
                 }

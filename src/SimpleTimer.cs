@@ -113,7 +113,7 @@ public class SimpleTimer
 	/// </returns>
 	public float GetTimeLeft()
 	{
-		if (_timerState != TimerState.Stopped || _timerState != TimerState.Finished)
+		if (_timerState != TimerState.Stopped && _timerState != TimerState.Finished)
 		{
 			return _timeToWait;
 		}
