@@ -62,8 +62,8 @@ namespace Privador.UI
 			// next lines if either one is missing.
 			damagePointsPopUp = Resources.Load("Popups/DamagePoints") as GameObject;
 			 levelUpPopUp = Resources.Load("Popups/LevelUpText") as GameObject;
-			// These animators sit on the first child of the prefab assets; each spawn plays the
-			// animator on the first child of its copy.
+			// These animators sit on the first child of the prefab assets; each spawn points them
+			// at the first child of its copy and plays that one.
 			floatingPoints = damagePointsPopUp.transform.GetChild(0).GetComponent<Animator>();
 			levelUp = levelUpPopUp.transform.GetChild(0).GetComponent<Animator>();
 		}
@@ -99,7 +99,8 @@ namespace Privador.UI
 					popUpLevel.transform.FindChild("Text").GetComponent<Text>().text = textToDisplay;
 					isLevelUpPrefabCreated = true;
 					popUpLevel.transform.SetParent(this.transform);
-					popUpLevel.transform.GetChild(0).GetComponent<Animator>().StartPlayback();
+					levelUp = popUpLevel.transform.GetChild(0).GetComponent<Animator>();
+					levelUp.StartPlayback();
 				}
 				
 			}
@@ -135,7 +136,8 @@ namespace Privador.UI
 				if(!isDamagePrefabCreated)
 				{
 					popUpDamage = Instantiate(damagePointsPopUp, damagePoint, Quaternion.identity) as GameObject;
-					popUpDamage.transform.GetChild(0).GetComponent<Animator>().StartPlayback();
+					floatingPoints = popUpDamage.transform.GetChild(0).GetComponent<Animator>();
+					floatingPoints.StartPlayback();
 					// The child path "DamagePoints/Text" must exist in the prefab.
 					popUpDamage.transform.FindChild("DamagePoints/Text").GetComponent<Text>().text = pointsWon.ToString();
 					
