@@ -440,11 +440,11 @@ public class AirliftGPG : MonoBehaviour
     /// <summary>
     /// Reverse lookup used only for log text; unknown ids give NONE.
     /// </summary>
-    ELeaderboard GetLeaderboardById(string a_strName)
+    ELeaderboard GetLeaderboardById(string a_leaderboardId)
     {
         for (int i = 0; i < lstleaderboards.Count; i++)
         {
-            if (lstleaderboards[i].leaderbaordId == a_strName)
+            if (lstleaderboards[i].leaderbaordId == a_leaderboardId)
             {
                 return lstleaderboards[i].eLeaderboard;
             }
@@ -510,12 +510,12 @@ public class AirliftGPG : MonoBehaviour
         }
     }
 
-    public void PostScoreInLeaderboard(ELeaderboard a_eLeaderbaord, int score)
+    public void PostScoreInLeaderboard(ELeaderboard a_eLeaderboard, int score)
     {
         if (isEnableGooglePlayServices)
         {
             // An unconfigured leaderboard passes an empty id straight to ReportScore.
-            PostScore(score, GetLeaderboardByEnum(a_eLeaderbaord));
+            PostScore(score, GetLeaderboardByEnum(a_eLeaderboard));
         }
     }
 

@@ -166,17 +166,17 @@ public class EnemyBosses : MonoBehaviour {
                 : bossDataJson.text;
             try {
 
-                BossDataContainer data1 = JsonReader.Deserialize<BossDataContainer>(data);
+                BossDataContainer bossDataContainer = JsonReader.Deserialize<BossDataContainer>(data);
 
 				Debug.Log ("Deserialized Boss Data Successfully.");
 
 				bool bLevelDataFound = false;
 
-				for (int i = 0; i < data1.bossInfo.Count; i++) {
-					if (data1.bossInfo [i].e_Bosstype == eBossType) {
-                        dipenseCoins = data1.bossInfo[i].dispenseCoins;
-                        score = data1.bossInfo[i].scoreOnGettingKilled;
-						lstBossStageData = data1.bossInfo [i].stageData;
+				for (int i = 0; i < bossDataContainer.bossInfo.Count; i++) {
+					if (bossDataContainer.bossInfo [i].e_Bosstype == eBossType) {
+                        dipenseCoins = bossDataContainer.bossInfo[i].dispenseCoins;
+                        score = bossDataContainer.bossInfo[i].scoreOnGettingKilled;
+						lstBossStageData = bossDataContainer.bossInfo [i].stageData;
 
 						InitializeWeaponDataFromJson ();
 						bLevelDataFound = true;
@@ -302,14 +302,14 @@ public class EnemyBosses : MonoBehaviour {
 
 		gameObject.SetActive (false);
 
-		float am = 2f;
+		float explosionOffset = 2f;
 
 		if (VisualEffectsHandler.Instance) {
 			// Four extra explosions sit 2 units out along ±Z and ±X around the centre.
-			Vector3 posFront = Vector3.back * am;
-			Vector3 posBack = Vector3.forward * am;
-			Vector3 posLeft = Vector3.left * am;
-			Vector3 posRight = Vector3.right * am;
+			Vector3 posFront = Vector3.back * explosionOffset;
+			Vector3 posBack = Vector3.forward * explosionOffset;
+			Vector3 posLeft = Vector3.left * explosionOffset;
+			Vector3 posRight = Vector3.right * explosionOffset;
 			VisualEffectsHandler.Instance.GetParticle (EParticles.Explosion_1, transform.position);
 			VisualEffectsHandler.Instance.GetParticle (EParticles.Explosion_1, transform.position + posFront);
 			VisualEffectsHandler.Instance.GetParticle (EParticles.Explosion_1, transform.position + posBack);
@@ -366,10 +366,10 @@ public class EnemyBosses : MonoBehaviour {
 						Transform parent = WeaponStages [GetCurrentStage].Weapons [i].weapon.transform.parent;
 						// Target Y is replaced with the pivot's own Y, so turrets only yaw and
 						// never pitch.
-						Vector3 targetPostition = new Vector3 (target.transform.position.x, 
+						Vector3 targetPosition = new Vector3 (target.transform.position.x, 
 							                         parent.position.y, 
 							                         target.transform.position.z);					
-						Quaternion targetRotation = Quaternion.LookRotation (targetPostition - parent.position);
+						Quaternion targetRotation = Quaternion.LookRotation (targetPosition - parent.position);
 						// Eases toward the target each frame; with lookAtSpeed 1 at 60 fps it
 						// covers about 1/60 of the remaining angle per frame.
 						parent.rotation = Quaternion.Slerp (parent.rotation, targetRotation, Time.deltaTime * lookAtSpeed);						
@@ -382,11 +382,11 @@ public class EnemyBosses : MonoBehaviour {
 				// Moves toward the next waypoint and advances once within 1 unit. After the last
 				// waypoint the boss activates.
 				if (currWayPoint >= 0 && currWayPoint < (bossWayPoint.Count - 1)) {
-					Vector3 targetPos = bossWayPoint [currWayPoint + 1].transform.position - transform.position;
-					targetPos.Normalize ();
-					transform.position += targetPos * Time.deltaTime * moveSpeedBeforeActive;
-					float s = Vector3.Distance (transform.position, bossWayPoint [currWayPoint + 1].transform.position);
-					if (s <= 1.0f) {
+					Vector3 moveDirection = bossWayPoint [currWayPoint + 1].transform.position - transform.position;
+					moveDirection.Normalize ();
+					transform.position += moveDirection * Time.deltaTime * moveSpeedBeforeActive;
+					float distance = Vector3.Distance (transform.position, bossWayPoint [currWayPoint + 1].transform.position);
+					if (distance <= 1.0f) {
 						currWayPoint++;
 					}
 				} else if (currWayPoint >= bossWayPoint.Count - 1) {
@@ -439,14 +439,14 @@ public class BossWeapons{
 	}
 
 	internal bool CheckIfBossWeapon(Weapon a_enemy){
-		bool b = false;
+		bool isBossWeapon = false;
 		for (int i = 0; i < Weapons.Count; i++) {
 			if (Weapons [i].weapon == a_enemy) {
-				b = true;
+				isBossWeapon = true;
 				break;
 			}
 		}
-		return b;
+		return isBossWeapon;
 	}
 
 	/// <summary>
@@ -464,21 +464,21 @@ public class BossWeapons{
 	}
 
 	internal bool CheckIfAllWeaponDestroyed(bool isWaterBoss = false){
-		bool b = true;
+		bool allDestroyed = true;
 		for (int i = 0; i < Weapons.Count; i++) {
 			if (isWaterBoss) {				
 				if (Weapons [i].weapon.transform.parent.parent.gameObject.activeSelf) {
-					b = false;
+					allDestroyed = false;
 					break;
 				}
 			} else {
 				if (Weapons [i].weapon.transform.parent.gameObject.activeSelf) {
-					b = false;
+					allDestroyed = false;
 					break;
 				}
 			}
 		}
-		return b;
+		return allDestroyed;
 	}
 
 	internal void DestroyWeapon(Weapon a_enemy, bool isWaterBoss = false){

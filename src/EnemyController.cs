@@ -83,8 +83,8 @@ public class EnemyController : MonoBehaviour
                 : enemyDataJson.text;
 
             try {
-				EnemyDataContainer data1 = JsonReader.Deserialize<EnemyDataContainer> (data);
-				lstenemyData = data1.enemyInfo;
+				EnemyDataContainer enemyDataContainer = JsonReader.Deserialize<EnemyDataContainer> (data);
+				lstenemyData = enemyDataContainer.enemyInfo;
                 Debug.Log ("Deserialized Player Data Successfully.");
             } catch (Exception ex) {
 				Debug.LogError ("Error Deserializing Enemy Data :: Error : " + ex.Message + " :: Call Stack : "+ex.StackTrace + " :: Source : "+ex.Source);

@@ -357,12 +357,12 @@ public class GameManager : MonoBehaviour
                 newTilerPosition.z -= aircraftCarrierDistance;
 
                 //spawning tilers in the one chunk specially water level..
-                LevelChunkTrigger levelchucnkTrigger = GameObject.FindGameObjectWithTag("MainCamera").GetComponentInChildren<LevelChunkTrigger>();
-                if (levelchucnkTrigger != null)
+                LevelChunkTrigger levelChunkTrigger = GameObject.FindGameObjectWithTag("MainCamera").GetComponentInChildren<LevelChunkTrigger>();
+                if (levelChunkTrigger != null)
                 {
                     // The chunk trigger under the main camera is pointed at the new tiler. If none
                     // is found only a warning is logged.
-                    levelchucnkTrigger.LvlTiler = newTilerScript;
+                    levelChunkTrigger.LvlTiler = newTilerScript;
                 }
                 else
                 {

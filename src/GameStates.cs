@@ -91,9 +91,9 @@ public class CGameStateIntro : CAirliftBaseState
 public class CGameStateLevelFinished : CAirliftBaseState
 {
     /// <summary>
-    /// flag, index and count are scratch fields reused within OnEnter.
+    /// isNextUnlocked, index and count are scratch fields reused within OnEnter.
     /// </summary>
-    bool flag;
+    bool isNextUnlocked;
     int index;
     int count;
     LevelHandler m_LevelHandler;
@@ -157,8 +157,8 @@ public class CGameStateLevelFinished : CAirliftBaseState
         // sublevel 0 opens level 2 sublevel 1.
         if(count == 3)
         {
-            flag = m_LevelHandler.IsLevelUnlocked(GameVars.CurrentLevel, GameVars.SubLevel+1);
-            if (!flag)
+            isNextUnlocked = m_LevelHandler.IsLevelUnlocked(GameVars.CurrentLevel, GameVars.SubLevel+1);
+            if (!isNextUnlocked)
             {
                 m_LevelHandler.SetLevelUnlocked(GameVars.CurrentLevel, GameVars.SubLevel+1);
                 m_LevelHandler.Save();
@@ -168,8 +168,8 @@ public class CGameStateLevelFinished : CAirliftBaseState
         // opens level 3 sublevel 1.
         if (!GameVars.PlayerDied)
         {
-            flag = m_LevelHandler.IsLevelUnlocked(GameVars.CurrentLevel + 1, GameVars.SubLevel);
-            if (!flag)
+            isNextUnlocked = m_LevelHandler.IsLevelUnlocked(GameVars.CurrentLevel + 1, GameVars.SubLevel);
+            if (!isNextUnlocked)
             {
                 m_LevelHandler.SetLevelUnlocked(GameVars.CurrentLevel + 1, GameVars.SubLevel);
                 m_LevelHandler.Save();

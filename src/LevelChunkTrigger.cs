@@ -54,12 +54,12 @@ public class LevelChunkTrigger : MonoBehaviour
         {
             System.Collections.Generic.List<GameObject> hostages = other.gameObject.FindInChildWithTag("hostagepos");
 
-            foreach (var var in hostages)
+            foreach (var hostagePoint in hostages)
             {
                 // The int overload gives 0 to 99, so values above 50 mean 49 out of 100, about a
                 // 49% chance per hostage point.
-                float f = Random.Range(0, 100);
-                if (f > 50)
+                float roll = Random.Range(0, 100);
+                if (roll > 50)
                 {
                     if (levelHandler == null)
                     {
@@ -102,7 +102,7 @@ public class LevelChunkTrigger : MonoBehaviour
                             // Loaded once and cached for later spawns.
                             hostagePrefabReff = Resources.Load<GameObject>("InGameElements/Hostage");
                         }
-                        Instantiate(hostagePrefabReff, var.transform.position, var.transform.rotation);
+                        Instantiate(hostagePrefabReff, hostagePoint.transform.position, hostagePoint.transform.rotation);
                     }
                 }
             }

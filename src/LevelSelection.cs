@@ -154,10 +154,10 @@ public class LevelSelection : UIScreen {
                 {
                     GameManager.I.OnClickPlayMainMenu();
                 }
-                string mlevel = "Level_" + GameVars.CurrentLevel;
+                string sceneName = "Level_" + GameVars.CurrentLevel;
 
-                Debug.Log("LoadLevelAirlift::Loading " + mlevel);
-                UIScreenManager.Instance.loadLevelName = mlevel;
+                Debug.Log("LoadLevelAirlift::Loading " + sceneName);
+                UIScreenManager.Instance.loadLevelName = sceneName;
                 UIScreenManager.Instance.GoToScreen(UIEnums.UIScreenID.Loading, true);
                 GameManager.I.PageNavigation(button.name, "level_selection", "gameplay");
                 break;
@@ -187,10 +187,10 @@ public class LevelSelection : UIScreen {
         if (button.name.Contains("Mission_"))
         {
             char[] separator = { '_' };
-            string[] sArr = button.name.Split(separator);
-            if (sArr != null && sArr.Length >= 2)
+            string[] nameParts = button.name.Split(separator);
+            if (nameParts != null && nameParts.Length >= 2)
             {
-                int index = System.Convert.ToInt16(sArr[1]);
+                int index = System.Convert.ToInt16(nameParts[1]);
                 SelectedLevel(index);
             }
         }

@@ -9,7 +9,7 @@ public class Missile : Projectile
     [SerializeField]
     private Transform target;
 
-    System.Random randomValue = new System.Random();
+    System.Random random = new System.Random();
     public Transform Target
     {
         get
@@ -78,8 +78,8 @@ public class Missile : Projectile
                 {
                     // System.Random.Next excludes the upper bound, so the index always stays
                     // inside the list.
-                    int randomNumber = randomValue.Next(0, EnemyController.Instance.RocketTargetEnemies.Count);
-                    Target = EnemyController.Instance.RocketTargetEnemies[randomNumber].transform;
+                    int targetIndex = random.Next(0, EnemyController.Instance.RocketTargetEnemies.Count);
+                    Target = EnemyController.Instance.RocketTargetEnemies[targetIndex].transform;
                 }
             }
             else
@@ -101,10 +101,10 @@ public class Missile : Projectile
             transform.position += transform.forward * Time.deltaTime * Speed;
             if (this.gameObject.tag == "EnemyBullet")
             {
-                var target = GameObject.FindGameObjectWithTag("Player");
-                if (target != null)
+                var player = GameObject.FindGameObjectWithTag("Player");
+                if (player != null)
                 {
-                    Target = target.transform;
+                    Target = player.transform;
                 }
             }
         }

@@ -39,7 +39,7 @@ public class MissionHandler : MonoBehaviour
         }
     }
 
-    private MissionInfo tmp;
+    private MissionInfo foundMission;
 
 	
     public void OnDestroy()
@@ -47,17 +47,17 @@ public class MissionHandler : MonoBehaviour
         ClearMissionTrackers();
         m_LstMissionResults.Clear();
         m_CurrentMission = null;
-        tmp = null;
+        foundMission = null;
     }
 
     public void LoadMission(int a_levelId, int a_subLevel)
     {
         // When no mission matches the pair, the previously loaded mission stays current and its
         // trackers are rebuilt from it.
-        tmp = m_MissionData.GetMission(a_levelId, a_subLevel);
-        if(tmp != null)
+        foundMission = m_MissionData.GetMission(a_levelId, a_subLevel);
+        if(foundMission != null)
         {
-            m_CurrentMission = tmp;
+            m_CurrentMission = foundMission;
         }
 
         // Trackers from an earlier load are released first, so events are not counted twice. If no

@@ -1,6 +1,6 @@
 using UnityEngine;
 
 /// <summary>
-/// Receives the enemy object being handed back for reuse.
+/// Receives the object being handed back for reuse.
 /// </summary>
-public delegate void OnObjectRecycleEvent(GameObject enemyObject);
+public delegate void OnObjectRecycleEvent(GameObject recycledObject);

@@ -35,7 +35,7 @@ public class TutorialManager : MonoBehaviour {
 	private int textDelayCounter;
 	private bool isPaused;
 	private Text textView;
-	private float timeElaplsed;
+	private float timeElapsed;
 	private HUD hud;
 	private Player player;
 
@@ -199,7 +199,7 @@ public class TutorialManager : MonoBehaviour {
 		
 		text = string.Empty;
 		textView.text = string.Empty;
-		timeElaplsed = 0;
+		timeElapsed = 0;
 		
 		// Reaching the last stage ends the tutorial at once, without waiting for Update.
 		if(stage == maxCheckpoints) {
@@ -222,8 +222,8 @@ public class TutorialManager : MonoBehaviour {
 	
 	private void CheckTime() {
 		
-		if(timeElaplsed < checkpointStates[stage].time){
-			timeElaplsed += Time.deltaTime;
+		if(timeElapsed < checkpointStates[stage].time){
+			timeElapsed += Time.deltaTime;
 		} else {
 			NextTutorialCheckpoint();
 		}

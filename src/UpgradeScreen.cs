@@ -226,7 +226,7 @@ public class UpgradeScreen : UIScreen
 	/// has an Image, that Image is index 0, since GetComponentsInChildren includes the object
 	/// itself.
 	/// </summary>
-	private void UpdateBars(GameObject obj, string equipment)
+	private void UpdateBars(GameObject obj, string levelKey)
 	{
 		Image[] barImages;
         // Starting at -1 keeps the first image white at any level from -1 up. At level 2, images 0
@@ -237,7 +237,7 @@ public class UpgradeScreen : UIScreen
 
         foreach (Image image in barImages)
         {
-            if (i <= PlayerProfile.Instance.GetUpgradeLevel(equipment))
+            if (i <= PlayerProfile.Instance.GetUpgradeLevel(levelKey))
                 image.color = Color.white;
             else
                 image.color = Color.black;

@@ -225,11 +225,11 @@ public class Weapon : MonoBehaviour
     /// <summary>
     /// method called when the bullet is released back in the recycler (bullet is off hit or reached a maximum point).
     /// </summary>
-    /// <param name="enemyObject"></param>
-    void OnBulletPooled(GameObject enemyObject)
+    /// <param name="bulletObject"></param>
+    void OnBulletPooled(GameObject bulletObject)
     {
         // Frees the bullet under this weapon's current id, not the id the bullet was taken from.
-        BulletRecycler.Instance.FreeBullet(currBulletID, enemyObject);
+        BulletRecycler.Instance.FreeBullet(currBulletID, bulletObject);
     }
 
     protected void Fire()
@@ -532,10 +532,9 @@ public class WeaponsData
     /// <summary>
     /// Constructor
     /// </summary>
-    public WeaponsData(int rateOfFire, int damagePerBullet, float bulletSpeed)
+    public WeaponsData(int fireInterval, int damagePerBullet, float bulletSpeed)
     {
-        // The int argument is stored directly as the interval in seconds, not turned into a rate.
-        m_fireInterval = rateOfFire;
+        m_fireInterval = fireInterval;
         m_DamagePerBullet = damagePerBullet;
         m_BulletSpeed = bulletSpeed;
     }

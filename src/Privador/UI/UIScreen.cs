@@ -42,8 +42,8 @@ namespace Privador.UI
                 // A per-iteration copy is needed because older C# compilers share one foreach
                 // variable across iterations, so every lambda would otherwise report the last
                 // button.
-                Button two = btn;
-                btn.onClick.AddListener(() => OnButtonClick(two));
+                Button clickedButton = btn;
+                btn.onClick.AddListener(() => OnButtonClick(clickedButton));
 
             }
 
@@ -160,12 +160,12 @@ namespace Privador.UI
         }
 
         /// <summary>
-        /// checkDisabled is passed as includeInactive, so true also finds buttons on inactive
-        /// children. Returns the first name match, or null.
+        /// With includeInactive set, buttons on inactive children are found too. Returns the first
+        /// name match, or null.
         /// </summary>
-        public Button GetButton(string name, bool checkDisabled)
+        public Button GetButton(string name, bool includeInactive)
         {
-            var btns = GetComponentsInChildren<Button>(checkDisabled);
+            var btns = GetComponentsInChildren<Button>(includeInactive);
             foreach (Button btn in btns)
             {
                 if (btn.name == name)

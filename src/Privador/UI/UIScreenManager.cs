@@ -193,7 +193,7 @@ namespace Privador.UI
 		/// </summary>
 		public void GoBack()
 		{
-			int nextScreen = 0;
+			int nextIndex = 0;
 			UIEnums.UIScreenID tempCurrent = currentScreen;
 
 			if (_previousScreens.Count <= 1) {
@@ -201,12 +201,12 @@ namespace Privador.UI
 				_previousScreens.Remove(tempCurrent);
 			} else {
 				if (_previousScreens.Contains (tempCurrent)) {
-					nextScreen = _previousScreens.IndexOf(tempCurrent) - 1;
+					nextIndex = _previousScreens.IndexOf(tempCurrent) - 1;
 				} else {
-					nextScreen = (_previousScreens.Count-1);			
+					nextIndex = (_previousScreens.Count-1);			
 				}
 
-				GoToScreen(_previousScreens[nextScreen]);
+				GoToScreen(_previousScreens[nextIndex]);
 
 				// Removed after GoToScreen because GoToScreen adds the current screen back when it
 				// is missing.
