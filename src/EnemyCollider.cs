@@ -11,7 +11,7 @@ public class EnemyCollider : MonoBehaviour {
 	private float rotationSpeed = 7;
     // Use this for initialization
     void Start () {	
-		parentScript = transform.transform.parent.gameObject.GetComponent<Enemy>();
+		parentScript = transform.parent.gameObject.GetComponent<Enemy>();
 	}
 	
 	// Update is called once per frame

@@ -243,24 +243,24 @@ public class HUD : UIScreen {
             return;
         }
 
-        hudBarrageCount.text       = string.Empty + player.GetComponent<Player>().GetBarrageCount ();
-        hudMegabombCount.text      = string.Empty + player.GetComponent<Player>().GetMegabombCount ();
-        hudShieldCount.text        = string.Empty + player.GetComponent<Player>().GetShieldCount ();
+        hudBarrageCount.text       = string.Empty + player.GetBarrageCount ();
+        hudMegabombCount.text      = string.Empty + player.GetMegabombCount ();
+        hudShieldCount.text        = string.Empty + player.GetShieldCount ();
         // A power-up button is hidden while its count is below 1, so it cannot be pressed with
         // none left.
-        if(player.GetComponent<Player>().GetBarrageCount () < 1){
+        if(player.GetBarrageCount () < 1){
             barrageButton.SetActive(false);
         }else{
             barrageButton.SetActive(true);
         }
 
-        if(player.GetComponent<Player>().GetMegabombCount () < 1){
+        if(player.GetMegabombCount () < 1){
             bombButton.SetActive(false);
         }else{
             bombButton.SetActive(true);
         }
 
-        if(player.GetComponent<Player>().GetShieldCount () < 1){
+        if(player.GetShieldCount () < 1){
             shieldButton.SetActive(false);
         }else{
             shieldButton.SetActive(true);

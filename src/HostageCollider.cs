@@ -17,7 +17,7 @@ public class HostageCollider : MonoBehaviour
     {
         if (active)
         {
-            transform.LookAt(new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, Camera.main.transform.position.z));
+            transform.LookAt(Camera.main.transform.position);
         } 
     }
 

@@ -91,11 +91,11 @@ public class LevelSelection : UIScreen {
         UpdateSelectedLvlInUI();
         UpdateSelectedMissionInUI();
 
-        RectTransform rt = (RectTransform)missionListParentObj.GetComponent<RectTransform>();
+        RectTransform rt = missionListParentObj.GetComponent<RectTransform>();
         // scrollPosition is indexed by mission number minus 1, so it needs one entry per mission;
         // mission 3 uses scrollPosition[2].
         rt.localPosition = new Vector3(scrollPosition[m_iMissionIndex - 1], rt.localPosition.y, rt.localPosition.z);
-        ((RectTransform)missionListParentObj.GetComponent<RectTransform>()).localPosition = rt.localPosition;
+        missionListParentObj.GetComponent<RectTransform>().localPosition = rt.localPosition;
     }
    
     private void LoadMissionInfo()

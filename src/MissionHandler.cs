@@ -218,7 +218,6 @@ public class MissionInfo
 
     public override string ToString()
     {
-        string val = string.Format("Level :{0} , SubLevel:{1}, Missions:{2}", LevelNo, SubLevelNo, Missions.ToText());
-        return val;
+        return string.Format("Level :{0} , SubLevel:{1}, Missions:{2}", LevelNo, SubLevelNo, Missions.ToText());
     }
 }

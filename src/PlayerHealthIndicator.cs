@@ -18,12 +18,12 @@ public class PlayerHealthIndicator : MonoBehaviour
 	
 	// Update is called once per frame
 	void Update () {
-        Vector3 healthLocation = new Vector3(playerTransform.position.x, playerTransform.position.y, playerTransform.position.z);
+        Vector3 healthLocation = playerTransform.position;
 
 
 	    // The offset is in world space, so it ignores the player's rotation.
 	    healthLocation = healthLocation + offsetVector;
 
-	    this.transform.gameObject.transform.position = healthLocation;
+	    transform.position = healthLocation;
 	}
 }

@@ -19,7 +19,7 @@ public class TutorialManager : MonoBehaviour {
 	}
 	/// <summary>
 	/// No table entry uses endCheckpoint. The tutorial ends when stage reaches maxCheckpoints or
-	/// when stage 13's event check runs.
+	/// when the event check of that stage runs.
 	/// </summary>
 	const int timeBasedCheckpoint = 0;
 	const int eventBasedCheckpoint = 1;
@@ -139,15 +139,12 @@ public class TutorialManager : MonoBehaviour {
 		// the tutorial starts on the next frame.
 		if(player == null || hud == null) {
 
-			bool p = player != null ? true : false;
-			bool h = hud != null ? true : false;
-			
-			if(!p) {
+			if(player == null) {
 				player = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
 				Debug.LogWarning(":: Player ref not found.Finding Player");
 			}
 
-			if(!h) {
+			if(hud == null) {
 				hud = GameObject.FindGameObjectWithTag("hudHandler").GetComponent<HUD>();
 				Debug.LogWarning(":: HUD Ref not found.Finding HUD");
 			}
@@ -249,7 +246,7 @@ public class TutorialManager : MonoBehaviour {
 			CheckPowerups();
 			break;
 		
-		case 13:
+		case maxCheckpoints:
 			EndTutorial();
 			break;
 		}

@@ -181,23 +181,23 @@ public class UpgradeScreen : UIScreen
 
         CoinsText.text = "" + coins;
         int upLevel = PlayerProfile.Instance.GetUpgradeLevel("HEALTH_LEVEL");
-        // At level 5 or more, the parent of the cost label is hidden. This method only hides it
+        // At MaxUpgradeLevel or more, the parent of the cost label is hidden. This method only hides it
         // and never shows it again.
-        if (upLevel >= 5) HealthText.gameObject.transform.parent.gameObject.SetActive(false);
+        if (upLevel >= PlayerProfile.MaxUpgradeLevel) HealthText.gameObject.transform.parent.gameObject.SetActive(false);
         upLevel = PlayerProfile.Instance.GetUpgradeLevel("MAINCANNON_LEVEL");
-        if (upLevel >= 5) MainCannonText.gameObject.transform.parent.gameObject.SetActive(false);
+        if (upLevel >= PlayerProfile.MaxUpgradeLevel) MainCannonText.gameObject.transform.parent.gameObject.SetActive(false);
         upLevel = PlayerProfile.Instance.GetUpgradeLevel("SECCANNON_LEVEL");
-         if (upLevel >= 5) SecCannonText.gameObject.transform.parent.gameObject.SetActive(false);
+         if (upLevel >= PlayerProfile.MaxUpgradeLevel) SecCannonText.gameObject.transform.parent.gameObject.SetActive(false);
          upLevel = PlayerProfile.Instance.GetUpgradeLevel("MISSILES_LEVEL");
-        if (upLevel >= 5) MissilesText.gameObject.transform.parent.gameObject.SetActive(false);
+        if (upLevel >= PlayerProfile.MaxUpgradeLevel) MissilesText.gameObject.transform.parent.gameObject.SetActive(false);
         upLevel = PlayerProfile.Instance.GetUpgradeLevel("RESCUE_LEVEL");
-        if (upLevel >= 5) RescueText.gameObject.transform.parent.gameObject.SetActive(false);
+        if (upLevel >= PlayerProfile.MaxUpgradeLevel) RescueText.gameObject.transform.parent.gameObject.SetActive(false);
         upLevel = PlayerProfile.Instance.GetUpgradeLevel("MEGABOMB_LEVEL");
-        if (upLevel >= 5) MegabombText.gameObject.transform.parent.gameObject.SetActive(false);
+        if (upLevel >= PlayerProfile.MaxUpgradeLevel) MegabombText.gameObject.transform.parent.gameObject.SetActive(false);
         upLevel = PlayerProfile.Instance.GetUpgradeLevel("BARRAGE_LEVEL");
-        if (upLevel >= 5) BarrageText.gameObject.transform.parent.gameObject.SetActive(false);
+        if (upLevel >= PlayerProfile.MaxUpgradeLevel) BarrageText.gameObject.transform.parent.gameObject.SetActive(false);
         upLevel = PlayerProfile.Instance.GetUpgradeLevel("SHIELD_LEVEL");
-        if (upLevel >= 5) ShieldText.gameObject.transform.parent.gameObject.SetActive(false);
+        if (upLevel >= PlayerProfile.MaxUpgradeLevel) ShieldText.gameObject.transform.parent.gameObject.SetActive(false);
         // Labels get their cost even when hidden.
         HealthText.text = "" + healthCost;
         MainCannonText.text = "" + cannonCost;

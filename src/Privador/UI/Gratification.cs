@@ -86,15 +86,14 @@ namespace Privador.UI
 		{
 			
 			time += Time.deltaTime;
-			float t = time;
 			
-			Debug.Log("time"+t);
-			if(t < 1f)
+			Debug.Log("time"+time);
+			if(time < 1f)
 			{
 				if(!isLevelUpPrefabCreated)
 				{
 
-					popUpLevel = Instantiate(levelUpPopUp, transform.position, Quaternion.identity) as GameObject;
+					popUpLevel = Instantiate(levelUpPopUp, transform.position, Quaternion.identity);
 					// The prefab needs a child named "Text" that holds a Text component.
 					popUpLevel.transform.FindChild("Text").GetComponent<Text>().text = textToDisplay;
 					isLevelUpPrefabCreated = true;
@@ -104,7 +103,7 @@ namespace Privador.UI
 				}
 				
 			}
-			else if( t > 1f)
+			else if( time > 1f)
 			{
 				Destroy(popUpLevel);
 				isLevelUpPrefabCreated = false;
@@ -135,7 +134,7 @@ namespace Privador.UI
 			{
 				if(!isDamagePrefabCreated)
 				{
-					popUpDamage = Instantiate(damagePointsPopUp, damagePoint, Quaternion.identity) as GameObject;
+					popUpDamage = Instantiate(damagePointsPopUp, damagePoint, Quaternion.identity);
 					floatingPoints = popUpDamage.transform.GetChild(0).GetComponent<Animator>();
 					floatingPoints.StartPlayback();
 					// The child path "DamagePoints/Text" must exist in the prefab.

@@ -100,7 +100,7 @@ namespace Privador.UI
 		public void ShowPopup(string title, Sprite icon, string msg, UIEnums.UIPopupType type, UnityAction yesEvent, UnityAction noEvent, UnityAction closeEvent, float timeToClose = 1f)
 		{
 			GameObject prefab = Resources.Load("Popups/POP_UP") as GameObject;
-			GameObject popup = Instantiate(prefab, transform.position, Quaternion.identity) as GameObject;
+			GameObject popup = Instantiate(prefab, transform.position, Quaternion.identity);
 			// SetParent keeps the world pose by default, so the local scale and rotation are set
 			// afterwards.
 			popup.transform.SetParent(transform);

@@ -57,8 +57,7 @@ namespace Privador.UI
                     // Loaded only when the screen has no Animator of its own; the default
                     // controller must provide the "IsOpen" bool and the "Open" and "Close" states
                     // used below.
-                    RuntimeAnimatorController controller = Resources.Load("Animations/DefaultUIScreenAnimator") as RuntimeAnimatorController;
-                    animator.runtimeAnimatorController = controller;
+                    animator.runtimeAnimatorController = Resources.Load("Animations/DefaultUIScreenAnimator") as RuntimeAnimatorController;
                 }
             }
             else
