@@ -182,7 +182,7 @@ public class EnemyTrigger : MonoBehaviour
                                         enemyComponent.onKilled += onEnemyKilled;
                                         childEnemiesLvl = enemyComponent.EnemyLevel;
 
-                                        // PATH enemies appear at once; MANUAL ones are released
+                                        // AUTOMATIC enemies appear at once; MANUAL ones are released
                                         // one by one by SpawnEnemiesManually.
                                         if (enemyComponent.Enemytransition == EEnemyTransition.AUTOMATIC)
                                         {

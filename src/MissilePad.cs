@@ -49,7 +49,7 @@ public class MissilePad : Enemy
                 // Height is ignored so the pad only turns around the vertical axis.
                 lookAtPos.y = 0;
                 Quaternion lookAtRot = Quaternion.LookRotation(lookAtPos);
-                // World rotation is set here, unlike the ships, which slerp their local rotation.
+                // World rotation is set here, as in the ships.
                 canonTransfrom.rotation = Quaternion.Slerp(canonTransfrom.rotation, lookAtRot, Time.deltaTime * lookAtSpeed);
             }
         }
